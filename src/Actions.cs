@@ -163,17 +163,17 @@ namespace ShutdowNer
         }
 
         /// <summary>
-        /// The hybrid entry is listed only when HelperLib reports support, and it comes right after
+        /// The hybrid entry is listed only from Windows 8 on (CheckForWindows8OrHigher), and it comes right after
         /// plain shutdown. "Abbrechen" is not in this list, but RunAction still handles it.
         /// </summary>
         internal System.Collections.Generic.List<string> GetAvailableActions()
         {
-            var hl = new HelperLib();
+            var hl = new AdditionalFeatures();
 
             System.Collections.Generic.List<string> actions = new System.Collections.Generic.List<string>();
             actions.Add("Herunterfahren");
 
-            if (hl.CheckForOsWithHybridBoot())
+            if (hl.CheckForWindows8OrHigher())
             {
                 actions.Add("Herunterfahren (Hybrid)");
             }

@@ -75,7 +75,7 @@ namespace ShutdowNer
             string minute = DateTime.Now.Minute.ToString("00");
 
             //Speichern des Screenshot im angegebenen Verzeichnis
-            screenshot.Save(path + @"\shutdowner_" + year + "-" + month + "-" + day + @"_" + hour + minute + ".jpeg", System.Drawing.Imaging.ImageFormat.Jpeg);
+            screenshot.Save(Path.Combine(path, @"shutdowner_" + year + "-" + month + "-" + day + @"_" + hour + minute + ".jpeg"), System.Drawing.Imaging.ImageFormat.Jpeg);
         }
 
         /// <summary>

@@ -130,6 +130,7 @@ namespace ShutdowNer
                                                  "Samstag Aktion=Herunterfahren" + Environment.NewLine +
                                                  "Sonntag=false" + Environment.NewLine +
                                                  "Sonntag Aktion=Herunterfahren";
+        internal static string DefaultSettings { get { return _DefaultSettings; } }
 
         // Folder/File Functions
         internal static void CreateSettingsFolder()

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Valdalix;
+using Valdalix.IO.ConfigFiles;
 
 namespace ShutdowNer
 {
@@ -24,7 +24,7 @@ namespace ShutdowNer
         {           
             // Only a missing file triggers creation and migration; an existing file is left
             // untouched here, so defaults and migration run at most once per fresh settings file.
-            if (!File.Exists(Info.SettingsFullPath)) //Einstellungsdatei existiert nicht?
+            if (!File.Exists(Settings.SettingsFile)) //Einstellungsdatei existiert nicht?
             {
                 CreateSettingsFolder();
                 CreateSettingsFile(false);
@@ -37,14 +37,14 @@ namespace ShutdowNer
         public void CreateSettingsFolder()
         {
             string appDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            if (!Directory.Exists(appDataPath + @"\Nocksoft")) //"Valdalix"-Ordner existiert nicht? 
+            if (!Directory.Exists(appDataPath + @"\Valdalix")) //"Valdalix"-Ordner existiert nicht? 
             {
                 Directory.CreateDirectory(Path.Combine(appDataPath, @"Valdalix")); //Ordner erstellen
             }
 
-            if (!Directory.Exists(appDataPath + @"\Nocksoft\ShutdowNer")) //"ShutdowNer"-Ordner existiert nicht?
+            if (!Directory.Exists(appDataPath + @"\Valdalix\ShutdowNer")) //"ShutdowNer"-Ordner existiert nicht?
             {
-                Directory.CreateDirectory(Path.Combine(appDataPath + @"\Nocksoft", @"ShutdowNer")); //Ordner erstellen
+                Directory.CreateDirectory(Path.Combine(appDataPath + @"\Valdalix", @"ShutdowNer")); //Ordner erstellen
             }
         }
 
@@ -56,16 +56,16 @@ namespace ShutdowNer
         {            
             // With force set, the file is deleted so the following block rewrites it with defaults
             // and migrates again; all user changes are lost.
-            if (File.Exists(Info.SettingsFullPath) & force) //Einstellungsdatei existiert, allerdings  ist die Bestätigung erzwungen?
+            if (File.Exists(Settings.SettingsFile) & force) //Einstellungsdatei existiert, allerdings  ist die Bestätigung erzwungen?
             {
-                File.Delete(Info.SettingsFullPath); //Einstellungsdatei löschen
+                File.Delete(Settings.SettingsFile); //Einstellungsdatei löschen
             }
 
-            if (!File.Exists(Info.SettingsFullPath)) //Einstellungsdatei existiert nicht?
+            if (!File.Exists(Settings.SettingsFile)) //Einstellungsdatei existiert nicht?
             {
                 // Writes the defaults first so the migration below can overwrite single keys
                 // inside an existing file.
-                StreamWriter sw = new StreamWriter(Info.SettingsFullPath);
+                StreamWriter sw = new StreamWriter(Settings.SettingsFile);
                 sw.Write(Settings.DefaultSettings);
                 sw.Close();
 
@@ -83,7 +83,7 @@ namespace ShutdowNer
                 Process.Start("http://valdalix.example/index.php?changelog=shutdowner");
                 Process.Start("http://www.valdalix.example/index.php?blog=neuerungen-in-shutdowner-1.3.0");
 
-                INIFile settingsFile = new INIFile(Info.SettingsFullPath, false);
+                INIFile settingsFile = new INIFile(Settings.SettingsFile, false);
                 settingsFile.SetValue("general", "settingsDecision", "false", false);
                 settingsFile.SetValue("look", "guiSettings", "default", false);
 
@@ -126,7 +126,7 @@ namespace ShutdowNer
                 //NEU 1.2.2 (migriert von sdNSettings.ini)
                 if (oldSettingsArray[4] != "bgcolor") //Custom Hintergrundfarbe?
                 {
-                    settingsFile.SetValue("look", "bgcolor", oldSettingsArray[4], false);
+                    settingsFile.SetValue("gui", "bgcolor", oldSettingsArray[4], false);
                 }
 
                 //NEU 1.3.0 (migriert von sdNSettings.ini)
@@ -157,13 +157,13 @@ namespace ShutdowNer
                 //NEU 1.3.0 (migriert von sdNSettings.ini)
                 if (oldSettingsArray[9] != "header = true") //Header ausblenden?
                 {
-                    settingsFile.SetValue("look", "header", "false", false);
+                    settingsFile.SetValue("gui", "header", "false", false);
                 }
 
                 //NEU 1.3.0 (migriert von sdNSettings.ini)
                 if (oldSettingsArray[10] != "sicherheitsabfrage = true") //Sicherheitsabfrage deaktiviert?
                 {
-                    settingsFile.SetValue("behavior", "sicherheitsabfrage", "false", false);
+                    settingsFile.SetValue("behavior", "securityCheck", "false", false);
                 }
 
                 //NEU 1.3.0 (migriert von sdNSettings.ini)
@@ -175,19 +175,19 @@ namespace ShutdowNer
                 //NEU 1.3.0 (migriert von sdNSettings.ini)
                 if (oldSettingsArray[12] != "bgcolorTabs") //Hintergrundfarbe der Tabs angepasst?
                 {
-                    settingsFile.SetValue("look", "bgcolorTabs", oldSettingsArray[12], false);
+                    settingsFile.SetValue("gui", "bgcolorTabs", oldSettingsArray[12], false);
                 }
 
                 //NEU 1.3.0 (migriert von sdNSettings.ini)
                 if (oldSettingsArray[13] != "bgcolorHeader") //Hintergrundfarbe des Headers angepasst?
                 {
-                    settingsFile.SetValue("look", "bgcolorHeader", oldSettingsArray[13], false);
+                    settingsFile.SetValue("gui", "bgcolorHeader", oldSettingsArray[13], false);
                 }
 
                 //NEU 1.3.0 (migriert von sdNSettings.ini)
                 if (oldSettingsArray[14] != "pic = true") //Bild-Erscheinung ausgeschaltet?
                 {
-                    settingsFile.SetValue("look", "pic", "false", false);
+                    settingsFile.SetValue("gui", "pic", "false", false);
                 }
 
                 //NEU 1.3.0 (migriert von sdNSettings.ini)
@@ -217,7 +217,7 @@ namespace ShutdowNer
 
         public void UpdateVersionInSettings()
         {
-            INIFile settingsFile = new INIFile(Info.SettingsFullPath, false);
+            INIFile settingsFile = new INIFile(Settings.SettingsFile, false);
             // The stored value is read in lowercase and compared with the lowercased version, so a
             // difference in case alone does not count as an update.
             if (settingsFile.GetValue("general", "version", true) != Info.ExactVersion.ToLower())
@@ -231,7 +231,7 @@ namespace ShutdowNer
 
         public void RiseAppStartUps()
         {
-            INIFile settingsFile = new INIFile(Info.SettingsFullPath, false);
+            INIFile settingsFile = new INIFile(Settings.SettingsFile, false);
             // The in-memory counter is incremented first and then persisted, so Settings.Used and
             // the file stay in sync for AnalyzeAppStartUps.
             Settings.Used = Settings.Used + 1;
@@ -272,7 +272,7 @@ namespace ShutdowNer
             {
                 Process.Start("http://valdalix.example/index.php?shutdowner=welcome");
 
-                INIFile settingsFile = new INIFile(Info.SettingsFullPath, false);
+                INIFile settingsFile = new INIFile(Settings.SettingsFile, false);
                 settingsFile.SetValue("general", "welcomepage", "true", false);
 
                 Settings.WelcomePage = true;
@@ -285,12 +285,12 @@ namespace ShutdowNer
             // year in the middle.
             string stamp = DateTime.Now.ToString("ddMMyyyyHHmm");
 
-            INIFile settingsFile = new INIFile(Info.SettingsFullPath, false);
+            INIFile settingsFile = new INIFile(Settings.SettingsFile, false);
             settingsFile.SetValue("general", "survey", "true", false);
 
             // Read after the survey flag is written, so the sent content already includes
             // survey=true.
-            string[] settings = File.ReadAllLines(Info.SettingsFullPath);
+            string[] settings = File.ReadAllLines(Settings.SettingsFile);
 
             string setting = "";
 
