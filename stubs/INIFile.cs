@@ -26,20 +26,13 @@ namespace Valdalix.IO.ConfigFiles
         /// </summary>
         internal string GetValue(string section, string key, bool toLower)
         {
-            if (!File.Exists(_Path)) return null;
+            List<string> lines = Read();
+            int end;
+            int i = Find(lines, section, key, out end);
+            if (i < 0) return null;
 
-            string current = null;
-            foreach (string line in File.ReadAllLines(_Path))
-            {
-                string text = line.Trim();
-                if (IsSection(text)) current = text.Substring(1, text.Length - 2).Trim();
-                else if (Same(current, section) && IsKey(text, key))
-                {
-                    string value = text.Substring(text.IndexOf('=') + 1).Trim();
-                    return toLower ? value.ToLower() : value;
-                }
-            }
-            return null;
+            string value = lines[i].Substring(lines[i].IndexOf('=') + 1).Trim();
+            return toLower ? value.ToLower() : value;
         }
 
         /// <summary>
@@ -49,29 +42,13 @@ namespace Valdalix.IO.ConfigFiles
         /// <param name="flag">Alle Aufrufer übergeben false; er wird nicht ausgewertet.</param>
         internal void SetValue(string section, string key, string value, bool flag)
         {
-            List<string> lines = File.Exists(_Path) ? new List<string>(File.ReadAllLines(_Path)) : new List<string>();
+            List<string> lines = Read();
             string entry = key + "=" + value;
-            string current = null;
-            int end = -1; // Zeile nach dem letzten nicht leeren Eintrag des Abschnitts
+            int end;
+            int i = Find(lines, section, key, out end);
 
-            for (int i = 0; i < lines.Count; i++)
-            {
-                string text = lines[i].Trim();
-                if (IsSection(text))
-                {
-                    current = text.Substring(1, text.Length - 2).Trim();
-                    if (Same(current, section)) end = i + 1;
-                }
-                else if (Same(current, section) && IsKey(text, key))
-                {
-                    lines[i] = entry;
-                    File.WriteAllLines(_Path, lines);
-                    return;
-                }
-                else if (Same(current, section) && text.Length > 0) end = i + 1;
-            }
-
-            if (end >= 0) lines.Insert(end, entry);
+            if (i >= 0) lines[i] = entry;
+            else if (end >= 0) lines.Insert(end, entry);
             else
             {
                 if (lines.Count > 0 && lines[lines.Count - 1].Trim().Length > 0) lines.Add("");
@@ -81,9 +58,29 @@ namespace Valdalix.IO.ConfigFiles
             File.WriteAllLines(_Path, lines);
         }
 
-        private static bool IsSection(string text)
+        private List<string> Read()
         {
-            return text.StartsWith("[") && text.EndsWith("]");
+            return File.Exists(_Path) ? new List<string>(File.ReadAllLines(_Path)) : new List<string>();
+        }
+
+        /// <summary>
+        /// Gibt die Zeile des Schlüssels im Abschnitt zurück, -1 wenn er fehlt. end ist die Zeile nach dem
+        /// letzten nicht leeren Eintrag des Abschnitts, -1 wenn der Abschnitt fehlt.
+        /// </summary>
+        private static int Find(List<string> lines, string section, string key, out int end)
+        {
+            string current = null;
+            end = -1;
+            for (int i = 0; i < lines.Count; i++)
+            {
+                string text = lines[i].Trim();
+                if (text.StartsWith("[") && text.EndsWith("]")) current = text.Substring(1, text.Length - 2).Trim();
+                else if (!Same(current, section) || text.Length == 0) continue;
+                else if (IsKey(text, key)) return i;
+
+                if (Same(current, section)) end = i + 1;
+            }
+            return -1;
         }
 
         private static bool IsKey(string text, string key)
