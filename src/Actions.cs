@@ -61,8 +61,8 @@ namespace ShutdowNer
         /// <summary>
         /// Entry point for user-triggered actions. With SecurityCheck on, every action except
         /// "Abbrechen" needs a Yes first, so cancelling a pending shutdown is never held up by a
-        /// prompt. Any exception, including one from Process.Start, is caught and dropped, and the
-        /// caller gets no sign of failure.
+        /// prompt. Any exception, including one from Process.Start, is caught and shown to the user
+        /// in a message box; the caller gets no sign of failure.
         /// </summary>
         internal void RunActionsImmediately(string action)
         {
@@ -157,8 +157,9 @@ namespace ShutdowNer
                 }
             }
 
-            catch
+            catch (Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show("Die Aktion \"" + action + "\" konnte nicht ausgeführt werden." + Environment.NewLine + ex.Message, "Fehler", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
         }
 

@@ -65,6 +65,7 @@ namespace ShutdowNer
 
             //Erstellen des Bildschirmabbildes
             g.CopyFromScreen(Screen.PrimaryScreen.Bounds.X, Screen.PrimaryScreen.Bounds.Y, 0, 0, Screen.PrimaryScreen.Bounds.Size, CopyPixelOperation.SourceCopy);
+            g.Dispose();
 
             // File names use minute precision; two screenshots within the same minute write to the
             // same file.
@@ -76,6 +77,7 @@ namespace ShutdowNer
 
             //Speichern des Screenshot im angegebenen Verzeichnis
             screenshot.Save(Path.Combine(path, @"shutdowner_" + year + "-" + month + "-" + day + @"_" + hour + minute + ".jpeg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+            screenshot.Dispose();
         }
 
         /// <summary>
