@@ -164,53 +164,50 @@ namespace ShutdowNer
         /// </summary>
         internal System.Collections.Generic.List<string> LoadDailyFromOldSettings(string oldDailyString)
         {
-            System.Collections.Generic.List<string> l = new System.Collections.Generic.List<string>();
+            System.Collections.Generic.List<string> dailyDatas = new System.Collections.Generic.List<string>();
 
-            string[] s1 = oldDailyString.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
-            string[] s2 = oldDailyString.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
-
-            int lengthA = s2[1].Length - 11 - 8;
+            string[] pieces = oldDailyString.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
 
             // Characters 1 to 6 are the time digits; for example, " 223000…" gives "22:30:00".
-            l.Add(s1[1].Substring(1, 2) + ":" + s1[1].Substring(3, 2) + ":" + s1[1].Substring(5, 2));
+            dailyDatas.Add(pieces[1].Substring(1, 2) + ":" + pieces[1].Substring(3, 2) + ":" + pieces[1].Substring(5, 2));
 
-            lengthA = s2[1].Length - 11 - 8;
+            int actionLength = pieces[1].Length - 11 - 8;
             // The action starts at index 10. The tail cut off differs per piece (19, 19, 21, 18,
             // 18, 18 characters), and the last piece keeps everything after index 10. Example: a
             // piece of length 30 here yields 11 characters.
-            l.Add(s2[1].Substring(10, lengthA));
+            dailyDatas.Add(pieces[1].Substring(10, actionLength));
 
-            l.Add(s1[2].Substring(1, 2) + ":" + s1[2].Substring(3, 2) + ":" + s1[2].Substring(5, 2));
+            dailyDatas.Add(pieces[2].Substring(1, 2) + ":" + pieces[2].Substring(3, 2) + ":" + pieces[2].Substring(5, 2));
 
-            lengthA = s2[2].Length - 11 - 8;
-            l.Add(s2[2].Substring(10, lengthA));
+            actionLength = pieces[2].Length - 11 - 8;
+            dailyDatas.Add(pieces[2].Substring(10, actionLength));
 
-            l.Add(s1[3].Substring(1, 2) + ":" + s1[3].Substring(3, 2) + ":" + s1[3].Substring(5, 2));
+            dailyDatas.Add(pieces[3].Substring(1, 2) + ":" + pieces[3].Substring(3, 2) + ":" + pieces[3].Substring(5, 2));
 
-            lengthA = s2[3].Length - 11 - 10;
-            l.Add(s2[3].Substring(10, lengthA));
+            actionLength = pieces[3].Length - 11 - 10;
+            dailyDatas.Add(pieces[3].Substring(10, actionLength));
 
-            l.Add(s1[4].Substring(1, 2) + ":" + s1[4].Substring(3, 2) + ":" + s1[4].Substring(5, 2));
+            dailyDatas.Add(pieces[4].Substring(1, 2) + ":" + pieces[4].Substring(3, 2) + ":" + pieces[4].Substring(5, 2));
 
-            lengthA = s2[4].Length - 11 - 7;
-            l.Add(s2[4].Substring(10, lengthA));
+            actionLength = pieces[4].Length - 11 - 7;
+            dailyDatas.Add(pieces[4].Substring(10, actionLength));
 
-            l.Add(s1[5].Substring(1, 2) + ":" + s1[5].Substring(3, 2) + ":" + s1[5].Substring(5, 2));
+            dailyDatas.Add(pieces[5].Substring(1, 2) + ":" + pieces[5].Substring(3, 2) + ":" + pieces[5].Substring(5, 2));
 
-            lengthA = s2[5].Length - 11 - 7;
-            l.Add(s2[5].Substring(10, lengthA));
+            actionLength = pieces[5].Length - 11 - 7;
+            dailyDatas.Add(pieces[5].Substring(10, actionLength));
 
-            l.Add(s1[6].Substring(1, 2) + ":" + s1[6].Substring(3, 2) + ":" + s1[6].Substring(5, 2));
+            dailyDatas.Add(pieces[6].Substring(1, 2) + ":" + pieces[6].Substring(3, 2) + ":" + pieces[6].Substring(5, 2));
 
-            lengthA = s2[6].Length - 11 - 7;
-            l.Add(s2[6].Substring(10, lengthA));
+            actionLength = pieces[6].Length - 11 - 7;
+            dailyDatas.Add(pieces[6].Substring(10, actionLength));
 
-            l.Add(s1[7].Substring(1, 2) + ":" + s1[7].Substring(3, 2) + ":" + s1[7].Substring(5, 2));
+            dailyDatas.Add(pieces[7].Substring(1, 2) + ":" + pieces[7].Substring(3, 2) + ":" + pieces[7].Substring(5, 2));
 
-            lengthA = s2[7].Length - 10;
-            l.Add(s2[7].Substring(10, lengthA));
+            actionLength = pieces[7].Length - 10;
+            dailyDatas.Add(pieces[7].Substring(10, actionLength));
 
-            return l;
+            return dailyDatas;
         }
     }
 }
