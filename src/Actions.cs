@@ -169,12 +169,12 @@ namespace ShutdowNer
         /// </summary>
         internal System.Collections.Generic.List<string> GetAvailableActions()
         {
-            var hl = new AdditionalFeatures();
+            var additionalFeatures = new AdditionalFeatures();
 
             System.Collections.Generic.List<string> actions = new System.Collections.Generic.List<string>();
             actions.Add("Herunterfahren");
 
-            if (hl.CheckForWindows8OrHigher())
+            if (additionalFeatures.CheckForWindows8OrHigher())
             {
                 actions.Add("Herunterfahren (Hybrid)");
             }

@@ -163,10 +163,10 @@ namespace ShutdowNer
             if (File.Exists(Settings.SettingsFile) == false)
             {
                 // Writes UTF-8 without a byte order mark, the StreamWriter default.
-                StreamWriter msize = new StreamWriter(Settings.SettingsFile);
+                StreamWriter sw = new StreamWriter(Settings.SettingsFile);
 
-                msize.Write(_DefaultSettings);
-                msize.Close();
+                sw.Write(_DefaultSettings);
+                sw.Close();
             }
         }
 

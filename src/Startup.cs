@@ -135,8 +135,8 @@ namespace ShutdowNer
                     // Drops the first 10 characters, the length of "startup = ", keeping the mode
                     // value, e.g. "startup = Countdown" gives "Countdown". A line shorter than 10
                     // characters throws.
-                    string startupMod = oldSettingsArray[6].Substring(10, (oldSettingsArray[6].Length) - 10);
-                    settingsFile.SetValue("startup", "modus", startupMod, false);
+                    string startupModus = oldSettingsArray[6].Substring(10, (oldSettingsArray[6].Length) - 10);
+                    settingsFile.SetValue("startup", "modus", startupModus, false);
                 }
 
                 //NEU 1.3.0 (migriert von sdNSettings.ini)
@@ -144,8 +144,8 @@ namespace ShutdowNer
                 {
                     // Drops the 13-character prefix "screenshot = ", so only the stored value is
                     // written into the new file.
-                    string screenshotError = oldSettingsArray[7].Substring(13, (oldSettingsArray[7].Length) - 13);
-                    settingsFile.SetValue("behavior", "screenshot", screenshotError, false);
+                    string screenshotFolder = oldSettingsArray[7].Substring(13, (oldSettingsArray[7].Length) - 13);
+                    settingsFile.SetValue("behavior", "screenshot", screenshotFolder, false);
                 }
 
                 //NEU 1.3.0 (migriert von sdNSettings.ini)
