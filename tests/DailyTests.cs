@@ -7,8 +7,6 @@ namespace ShutdowNer.Tests
 {
     public class DailyTests
     {
-        private static readonly string[] Days = { "Montag", "Dienstag", "Mittwoch", "Donnerstag", "Freitag", "Samstag", "Sonntag" };
-
         [Fact]
         public void WeekIsSavedReadAndReset()
         {
@@ -20,16 +18,16 @@ namespace ShutdowNer.Tests
             List<string> actions = new List<string> { "Herunterfahren (Hybrid)", "Neu Starten", "Abmelden", "Sperren", "Ruhezustand", "Standby", "Herunterfahren" };
             daily.ApplyDailyTime(times, actions);
 
-            Assert.Equal(times.Take(6).Concat(new[] { "hh:mm:ss" }), Days.Select(d => daily.LoadDailyTime(d)));
-            Assert.Equal(actions, Days.Select(d => daily.LoadDailyAction(d)));
+            Assert.Equal(times.Take(6).Concat(new[] { "hh:mm:ss" }), Here.Days.Select(d => daily.LoadDailyTime(d)));
+            Assert.Equal(actions, Here.Days.Select(d => daily.LoadDailyAction(d)));
             int today = ((int)DateTime.Today.DayOfWeek + 6) % 7;
-            Assert.Equal(daily.LoadDailyTime(Days[today]), daily.LoadDailyTime());
+            Assert.Equal(daily.LoadDailyTime(Here.Days[today]), daily.LoadDailyTime());
             Assert.Equal(actions[today], daily.LoadDailyAction());
 
             daily.ApplyDailyTime(null, null);
 
-            Assert.All(Days, d => Assert.Equal("hh:mm:ss", daily.LoadDailyTime(d)));
-            Assert.All(Days, d => Assert.Equal("Herunterfahren", daily.LoadDailyAction(d)));
+            Assert.All(Here.Days, d => Assert.Equal("hh:mm:ss", daily.LoadDailyTime(d)));
+            Assert.All(Here.Days, d => Assert.Equal("Herunterfahren", daily.LoadDailyAction(d)));
         }
 
         [Fact]

@@ -15,6 +15,8 @@ namespace ShutdowNer.Tests
     /// </summary>
     static class Here
     {
+        internal static readonly string[] Days = { "Montag", "Dienstag", "Mittwoch", "Donnerstag", "Freitag", "Samstag", "Sonntag" };
+
         internal static string OldSettingsFile = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/PC-Steuerung/sdNSettings.ini";
 
         /// <summary>

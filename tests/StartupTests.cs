@@ -63,9 +63,8 @@ namespace ShutdowNer.Tests
             Assert.Equal(new object[] { "#336699", "#112233", "#445566", false, false }, new object[] { Settings.BGColor, Settings.BGColorTabs, Settings.BGColorHeader, Settings.Header, Settings.Pic });
             Assert.Equal(new object[] { "send", 3, 1000, 41 }, new object[] { Settings.NICMode, Settings.NICID, Settings.CpuUsageIntervall, Settings.Used });
             Daily daily = new Daily();
-            string[] days = { "Montag", "Dienstag", "Mittwoch", "Donnerstag", "Freitag", "Samstag", "Sonntag" };
-            Assert.Equal(new string[] { "22:30:00", "22:30:00", "21:00:00", "22:30:00", "23:30:00", "00:00:00", "20:00:00" }, days.Select(d => daily.LoadDailyTime(d)));
-            Assert.Equal(new string[] { "Herunterfahren", "Neu Starten", "Abmelden", "Sperren", "Ruhezustand", "Standby", "Herunterfahren" }, days.Select(d => daily.LoadDailyAction(d)));
+            Assert.Equal(new string[] { "22:30:00", "22:30:00", "21:00:00", "22:30:00", "23:30:00", "00:00:00", "20:00:00" }, Here.Days.Select(d => daily.LoadDailyTime(d)));
+            Assert.Equal(new string[] { "Herunterfahren", "Neu Starten", "Abmelden", "Sperren", "Ruhezustand", "Standby", "Herunterfahren" }, Here.Days.Select(d => daily.LoadDailyAction(d)));
             File.Delete(Here.OldSettingsFile);
         }
 
